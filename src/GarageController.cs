@@ -66,6 +66,7 @@ public class GarageController : MonoBehaviour {
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         // Activate the Google Play Games platform
         GooglePlayGames.PlayGamesPlatform.Activate();
+		ConnectToGoogleServices();
 
 		// Wheels must be loaded before CarInit, because the spawned car looks up the wheels array.
 		LoadWheels();																//load wheels and then init cars , because car is looking for wheels

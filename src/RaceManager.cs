@@ -199,8 +199,8 @@ public class RaceManager : MonoBehaviour {
 
 		raceTimeEndText.text =  minutes.ToString()  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
-		// The check reads minutes and seconds separately, so 0:45 fails it while 1:15 passes.
-		if( minutes <= 1 && seconds <= 20 ) {
+		// A race time of 1:20 (80 seconds) or less pays 500, otherwise 250.
+		if( allTime <= 80 ) {
 			money += 500;
 			best_race_money.text = "500";
 		}
@@ -234,7 +234,7 @@ public class RaceManager : MonoBehaviour {
 		PlayerPrefs.SetInt( "money" , PlayerPrefs.GetInt("money") + money );
 
 		// Built from the race-time parts, in milliseconds: 1:05:250 gives 65250.
-		lb.time = (long) (minutes*60000 + seconds*1000 + miliseconds );
+		lb.time = (long) (minutes*60000 + Mathf.Floor( seconds )*1000 + miliseconds );
         endRacePanel.SetActive(true);
 	}
 

@@ -86,9 +86,8 @@ public class TimeAtackRacemanager : MonoBehaviour {
 			float seconds = timer % 60;
 			float miliseconds = (timer*1000) % 1000;
 
-			// The check reads minutes and seconds separately: 1:35 or less pays 2000, but 0:50
-			// pays only 1500.
-			if( minutes <= 1 && seconds <= 35 ) {
+			// A time of 1:35 (95 seconds) or less pays 2000, otherwise 1500.
+			if( timer <= 95 ) {
 				money += 2000;
 				time_money.text = "2000";
 				total_money.text = "2000";
@@ -101,7 +100,8 @@ public class TimeAtackRacemanager : MonoBehaviour {
 
 			raceTimeEndText.text = minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
-			lb.time = (long) (minutes*60000 + seconds*1000 + miliseconds );
+			// Built from the time parts, in milliseconds: 1:05:250 gives 65250.
+			lb.time = (long) (minutes*60000 + Mathf.Floor( seconds )*1000 + miliseconds );
 
 			PlayerPrefs.SetInt("money" , PlayerPrefs.GetInt("money") + money );
 

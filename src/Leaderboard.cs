@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//holds the time of the finished run
+public class Leaderboard : MonoBehaviour {
+
+	public long time;											//time in miliseconds
+}
