@@ -100,7 +100,6 @@ public class TimeAtackRacemanager : MonoBehaviour {
 
 			raceTimeEndText.text = minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
-			// Built from the time parts, in milliseconds: 1:05:250 gives 65250.
 			lb.time = (long) (minutes*60000 + Mathf.Floor( seconds )*1000 + miliseconds );
 
 			PlayerPrefs.SetInt("money" , PlayerPrefs.GetInt("money") + money );

@@ -15,7 +15,7 @@ namespace UnityEngine {
 	public static class Host {
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<(MonoBehaviour owner, IEnumerator routine, float wait)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
+		internal static List<(IEnumerator routine, float wait)> coroutines = new List<(IEnumerator, float)>();
 		internal static string sceneName = "";
 		internal static bool building;
 
@@ -44,13 +44,13 @@ namespace UnityEngine {
 			foreach( MonoBehaviour script in Scripts() ) script.Call("Update");
 			foreach( var c in coroutines.ToList() ) {
 				coroutines.Remove(c);
-				if( c.wait - seconds > 0 ) coroutines.Add((c.owner, c.routine, c.wait - seconds));
-				else Step(c.owner, c.routine);
+				if( c.wait - seconds > 0 ) coroutines.Add((c.routine, c.wait - seconds));
+				else Step(c.routine);
 			}
 		}
 
-		internal static void Step(MonoBehaviour owner, IEnumerator routine) {
-			if( routine.MoveNext() ) coroutines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
+		internal static void Step(IEnumerator routine) {
+			if( routine.MoveNext() ) coroutines.Add((routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
 		}
 	}
 
@@ -154,7 +154,7 @@ namespace UnityEngine {
 
 		//runs to the first yield now, and on in the frames after
 		public void StartCoroutine(IEnumerator routine) {
-			Host.Step(this, routine);
+			Host.Step(routine);
 		}
 	}
 
