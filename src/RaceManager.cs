@@ -75,13 +75,13 @@ public class RaceManager : MonoBehaviour {
 		float seconds = timer % 60;
 		float miliseconds = (timer*1000) % 1000;
 
-		lapTimeText.text = "Lap Time: " + minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		lapTimeText.text = "Lap Time: " + minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
 		minutes = Mathf.Floor(allTime / 60);
 		seconds = allTime % 60;
 		miliseconds = (allTime*1000) % 1000;
 
-		raceTimeText.text = "Race Time: " + minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		raceTimeText.text = "Race Time: " + minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 	}
 
 	private void ShowBestLap() {
@@ -91,7 +91,7 @@ public class RaceManager : MonoBehaviour {
 		float seconds = timer % 60;
 		float miliseconds = (timer*1000) % 1000;
 
-		bestLapText.text = "Best Time: " + minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		bestLapText.text = "Best Time: " + minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 	}
 
 	private void ShowLap() {
@@ -139,6 +139,10 @@ public class RaceManager : MonoBehaviour {
 		
 		// Checkpoint 0 is the start/finish line: it starts the timer and closes each lap.
 		if ( hit == 0 ) {
+			// The first crossing only starts the timer; each later one closes a lap, as for the AI.
+			if ( isCount ) {
+				lap++;
+			}
 			isCount = true;
 
 			// Lap 0 is the run-up to the first crossing, so no lap time is recorded for it.
@@ -159,10 +163,8 @@ public class RaceManager : MonoBehaviour {
 			}
 		}
 
-		// A lap is counted after every checkpoint has been hit once; the hit flags are then
-		// cleared so they can trigger again.
+		// Once every checkpoint has been hit, the hit flags are cleared so they can trigger again.
 		if ( hitedCheckPoints == checkPoints.Length ) {
-			lap++;
 			hitedCheckPoints = 0;
 			for ( int i = 0; i < checkPoints.Length; i++ ) {
 				checkPoints[i].SetHitFalse();
@@ -181,7 +183,7 @@ public class RaceManager : MonoBehaviour {
 		float seconds = bestLap % 60;
 		float miliseconds = (bestLap*1000) % 1000;
 
-		bestLapEndText.text =  minutes.ToString()  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		bestLapEndText.text =  minutes.ToString()  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 		
 		// A best lap of 30 seconds or less pays 500, otherwise 250.
 		if( minutes == 0 && seconds <= 30 ) {
@@ -197,7 +199,7 @@ public class RaceManager : MonoBehaviour {
 		seconds = allTime % 60;
 		miliseconds = (allTime*1000) % 1000;
 
-		raceTimeEndText.text =  minutes.ToString()  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		raceTimeEndText.text =  minutes.ToString()  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
 		// A race time of 1:20 (80 seconds) or less pays 500, otherwise 250.
 		if( allTime <= 80 ) {

@@ -32,7 +32,7 @@ public class TimeAtackRacemanager : MonoBehaviour {
 			float minutes = Mathf.Floor(bestTime / 60);
 			float seconds = bestTime % 60;
 			float miliseconds = (bestTime*1000) % 1000;
-			yourBestTime.text = "Your Best: " + minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+			yourBestTime.text = "Your Best: " + minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 		}
 		AudioListener.volume = 1;
 	}
@@ -50,7 +50,7 @@ public class TimeAtackRacemanager : MonoBehaviour {
 		float seconds = timer % 60;
 		float miliseconds = (timer*1000) % 1000;
 
-		raceTimeText.text = "Race Time: " + minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+		raceTimeText.text = "Race Time: " + minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 	}
 
 	public void HitCheckPoint( int id ) {
@@ -98,7 +98,7 @@ public class TimeAtackRacemanager : MonoBehaviour {
 				total_money.text = "1500";
 			}
 
-			raceTimeEndText.text = minutes  + ":" + Mathf.RoundToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
+			raceTimeEndText.text = minutes  + ":" + Mathf.FloorToInt( seconds ) + ":" + Mathf.RoundToInt( miliseconds );
 
 			lb.time = (long) (minutes*60000 + Mathf.Floor( seconds )*1000 + miliseconds );
 

@@ -200,6 +200,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	}
 
 	public static class Time {
