@@ -280,7 +280,7 @@ public class GarageController : MonoBehaviour {
 		else {
 			// Price grows with the stage: stage 0 costs 5000, stage 1 costs 10000, stage 2 costs
 			// 15000.
-			priceSpeed.text = string.Empty + ( (speed_stage+1) * 5000 );
+			priceSpeed.text = ( (speed_stage+1) * 5000 ).ToString();
 			speedIcon.SetActive( true );
 		}
 
@@ -289,7 +289,7 @@ public class GarageController : MonoBehaviour {
 			accIcon.SetActive( false );
 		}
 		else {
-			priceAcc.text = string.Empty + ( (acceleration_stage+1) * 5000 );
+			priceAcc.text = ( (acceleration_stage+1) * 5000 ).ToString();
 			accIcon.SetActive( true );
 		}
 
@@ -298,7 +298,7 @@ public class GarageController : MonoBehaviour {
 			handlingIcon.SetActive( false );
 		}
 		else {
-			priceHandling.text = string.Empty + ( (handling_stage+1) * 5000 );
+			priceHandling.text = ( (handling_stage+1) * 5000 ).ToString();
 			handlingIcon.SetActive( true );
 		}
 
@@ -307,7 +307,7 @@ public class GarageController : MonoBehaviour {
 			brakingIcon.SetActive( false );
 		}
 		else {
-			priceBraking.text = string.Empty + ( (braking_stage+1) * 5000 );
+			priceBraking.text = ( (braking_stage+1) * 5000 ).ToString();
 			brakingIcon.SetActive( true );
 		}
 
@@ -316,7 +316,7 @@ public class GarageController : MonoBehaviour {
 			nitroIcon.SetActive( false );
 		}
 		else {
-			priceNitro.text = string.Empty + ( (nitro_stage+1) * 5000 );
+			priceNitro.text = ( (nitro_stage+1) * 5000 ).ToString();
 			nitroIcon.SetActive( true );
 		}
 
